@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DontDestroyLoad : MonoBehaviour
+{
+	void Start()
+	{
+		DontDestroyOnLoad (gameObject);
+	}
+}

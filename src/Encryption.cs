@@ -1,0 +1,9 @@
+using System.Security.Cryptography;
+using UnityEngine;
+
+public class Encryption
+{
+	public Encryption ()
+	{
+	}
+}

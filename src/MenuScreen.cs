@@ -1,0 +1,4 @@
+public enum MenuScreen
+{
+	LEADERBOARDS = 0,
+}
