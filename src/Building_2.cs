@@ -1,0 +1,3 @@
+public class Building_2 : Building_1
+{
+}
