@@ -26,7 +26,9 @@ public static class Level {
 		script_orb.texture_policeGlow = new Texture2D[2];
 		for(int i = 0; i < 4; i++){
 			script_orb.texture_police[i] = new Texture2D { name = "police" + i };
-			script_orb.texture_policeGlow[i / 2] = new Texture2D { name = "policeGlow" + i / 2 };
+			if(i < 2){
+				script_orb.texture_policeGlow[i] = new Texture2D { name = "policeGlow" + i };
+			}
 		}
 		script_orb.clp_electricity = new AudioClip { name = "electricity" };
 		orb.prefab();
