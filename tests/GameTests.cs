@@ -70,7 +70,7 @@ public class GameTests {
 		}
 		List<Transform> orbs = children("GameManager/Orbs");
 		Assert.Equal(17, orbs.Count);
-		Assert.Equal("P_Orb", orbs[0].name + orbs[1].name.Substring(5));
+		Assert.Equal(new string[]{ "P_Orb", "P_Orb" }, new string[]{ orbs[0].name, orbs[1].name });
 		for(int i = 0; i < 17; i++){
 			Assert.Equal(8f * (i - 2), orbs[i].position.x);
 		}
