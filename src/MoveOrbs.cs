@@ -17,7 +17,7 @@ public class MoveOrbs : MonoBehaviour {
 	int currElectricIndex;
 	int maxTwoOrbs = 6;
 	int currTwoOrbIndex;
-	System.Collections.ArrayList indexArray = new System.Collections.ArrayList();
+	ArrayList indexArray = new ArrayList();
 	int doubleIndex;
 	int lastDoubleIndex = 0;
 	float randomYIndex;
