@@ -25,7 +25,7 @@ public class Background : MonoBehaviour
 	void Start ()
 	{ 
 		lastBg1Index = lastBg2Index = (bgAmount - 1);
-		startposition = Camera.main.camera.ScreenToWorldPoint (new Vector3 (0, 0, 0)); //Gets the screen position
+		startposition = Camera.main.ScreenToWorldPoint (new Vector3 (0, 0, 0)); //Gets the screen position
 			
 		for (int i=0; i<bgAmount; i++) { 
 			tr_bg1 [i] = Instantiate (prefab_background1, 

@@ -17,7 +17,7 @@ public class StageBoundary{
 			colliders[i] = GameObject.Find("GameManager/Stage/Colliders/" + i).transform;
 		}
 
-		Game_Cam = Camera.main.camera;  
+		Game_Cam = Camera.main;  
 		colliders[0].position = Game_Cam.ScreenToWorldPoint( new Vector3(-25, screenHeight /2, 0));
 		colliders[1].position = Game_Cam.ScreenToWorldPoint( new Vector3(screenWidth + 25, screenHeight /2, 0));
 		colliders[2].position = Game_Cam.ScreenToWorldPoint( new Vector3(screenWidth /2, -5, 0));
@@ -44,7 +44,7 @@ public class StageBoundary{
 	public float getEdgeScreen{
 
 		get{
-			return Camera.main.camera.ScreenToWorldPoint(new Vector3(0, 0, 0)).x;
+			return Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0)).x;
 		}
 	
 	}

@@ -58,8 +58,6 @@ namespace UnityEngine {
 
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
-		public Camera camera { get { return GetComponent<Camera>(); } }
-
 		public T GetComponent<T>() where T : Component {
 			return gameObject.GetComponent<T>();
 		}
