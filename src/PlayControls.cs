@@ -172,7 +172,7 @@ public class PlayControls : MonoBehaviour {
 
 					if(parentHook.parent.name == "P_Orb"){
 						tr.parent = null;
-						GameObject.Find("GameManager").GetComponent<GameManager>().CalcScore();
+						script_manager.CalcScore();
 						GameManager.gameOver = true;
 					}
 
