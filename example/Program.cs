@@ -1,4 +1,4 @@
-// The start: does the host's part, as Unity would. Builds level 2 with blank placeholder art and sounds,
+// Does the host's part, as Unity would. Builds level 2 with blank placeholder art and sounds,
 // then runs frames with the mouse releases it is given, printing what happens.
 using System.Collections.Generic;
 using UnityEngine;

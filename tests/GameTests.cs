@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-//One test a job of JOBS.md, through level 2 as the example builds it
+//The game as it plays, through level 2 as the example builds it
 public class GameTests {
 
 	public GameTests(){
