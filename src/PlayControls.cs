@@ -341,7 +341,7 @@ public class PlayControls : MonoBehaviour {
 
 	void death(){
 
-		Transform explosion = Instantiate(prefab_explosion , tr.position, tr.rotation) as Transform;
+		Instantiate(prefab_explosion , tr.position, tr.rotation);
 		float velocity = tr.rigidbody.velocity.sqrMagnitude; 
 
 		foreach (Transform child in tr.Find("Graphics")) {
